@@ -689,6 +689,21 @@ public partial class GUIAbout : UnityEngine.MonoBehaviour
 		return result;
 	}
 
+	// The key of a purchase: a hash of the email and the name, written with the printable characters
+	// of AsciiChars.
+	private static string generatePassword(string email, string name)
+	{
+		string letters = AsciiChars.Replace(" ", string.Empty);
+		byte[] hash = System.Security.Cryptography.SHA256.HashData(
+			System.Text.Encoding.UTF8.GetBytes(email + "\n" + name));
+		string password = string.Empty;
+		foreach (byte b in hash)
+		{
+			password += letters[b % letters.Length];
+		}
+		return password;
+	}
+
 	public void Main()
 	{
 	}
