@@ -37,7 +37,7 @@ public partial class GUIAbout : UnityEngine.MonoBehaviour
 	[System.NonSerialized]
 	public static bool coincharged;
 
-	private System.Object theabouttext;
+	private string theabouttext;
 
 	[System.NonSerialized]
 	public static string themaddress = "http://www.gamestudio.example/pppelmfhustyeurmnv/SQLCheck.php";
@@ -54,7 +54,7 @@ public partial class GUIAbout : UnityEngine.MonoBehaviour
 	[System.NonSerialized]
 	public static string expiration = string.Empty;
 
-	private System.Object textposition;
+	private int textposition;
 
 	private string theresult;
 
@@ -98,7 +98,7 @@ public partial class GUIAbout : UnityEngine.MonoBehaviour
 		UnityEngine.GUI.skin = skinrest;
 		if (unlocked || koins > 0)
 		{
-			UnityEngine.GUI.Box(new UnityEngine.Rect((float)(width / 2 - 160), (float)(height / 2 - 250), 320f, 240f),
+			UnityEngine.GUI.Box(new UnityEngine.Rect(width / 2 - 160, height / 2 - 250, 320f, 240f),
 				VideoLogo);
 			VideoLogo.loop = true;
 			VideoLogo.Play();
@@ -107,12 +107,12 @@ public partial class GUIAbout : UnityEngine.MonoBehaviour
 			{
 				if (koins > 0)
 				{
-					UnityEngine.GUI.Label(new UnityEngine.Rect((float)(width / 2 - 200), 80f, 400f, 50f),
+					UnityEngine.GUI.Label(new UnityEngine.Rect(width / 2 - 200, 80f, 400f, 50f),
 						koins + " Game Coins", TitleText);
 				}
 				if (koins == 0 && unlocked && expiration != string.Empty)
 				{
-					UnityEngine.GUI.Label(new UnityEngine.Rect((float)(width / 2 - 300), 80f, 600f, 50f),
+					UnityEngine.GUI.Label(new UnityEngine.Rect(width / 2 - 300, 80f, 600f, 50f),
 						"Subscription expires on " + expiration, TitleText);
 				}
 			}
@@ -123,14 +123,14 @@ public partial class GUIAbout : UnityEngine.MonoBehaviour
 			if (GUISettingss.lite)
 			{
 				UnityEngine.GUI.Box(
-					new UnityEngine.Rect((float)(width / 2 - 160), (float)(height / 2 - 250), 320f, 240f), VideoLogo);
+					new UnityEngine.Rect(width / 2 - 160, height / 2 - 250, 320f, 240f), VideoLogo);
 				VideoLogo.loop = true;
 				VideoLogo.Play();
 				textposition = 10;
 				theabouttext =
 					"If you enjoy this Lite version, please support our efforts by purchasing the full version.";
 				if (UnityEngine.GUI.Button(
-					new UnityEngine.Rect((float)(width / 2 + 120), (float)(height / 2 - 30), 120f, 60f),
+					new UnityEngine.Rect(width / 2 + 120, height / 2 - 30, 120f, 60f),
 					"Buy Now"))
 				{
 					UnityEngine.Application.OpenURL("http://itunes.apple.com/app/kubix/idYOUR_APP_ID?mt=12");
@@ -139,27 +139,27 @@ public partial class GUIAbout : UnityEngine.MonoBehaviour
 			else
 			{
 				UnityEngine.GUI.Label(
-					new UnityEngine.Rect((float)(width / 2 - 240), (float)(height / 2 - 250), 140f, 60f),
+					new UnityEngine.Rect(width / 2 - 240, height / 2 - 250, 140f, 60f),
 					"Email", CustomText);
 				UnityEngine.GUI.SetNextControlName("email");
 				emailString = UnityEngine.GUI.TextField(
-					new UnityEngine.Rect((float)(width / 2 - 240), (float)(height / 2 - 220), 480f, 60f),
+					new UnityEngine.Rect(width / 2 - 240, height / 2 - 220, 480f, 60f),
 					emailString);
 				UnityEngine.GUI.Label(
-					new UnityEngine.Rect((float)(width / 2 - 240), (float)(height / 2 - 150), 180f, 60f),
+					new UnityEngine.Rect(width / 2 - 240, height / 2 - 150, 180f, 60f),
 					"Key Code", CustomText);
 				UnityEngine.GUI.SetNextControlName("keycode");
 				keycodeString = UnityEngine.GUI.TextField(
-					new UnityEngine.Rect((float)(width / 2 - 240), (float)(height / 2 - 120), 480f, 60f),
+					new UnityEngine.Rect(width / 2 - 240, height / 2 - 120, 480f, 60f),
 					keycodeString);
 				if (messageString != string.Empty)
 				{
 					UnityEngine.GUI.Label(
-						new UnityEngine.Rect((float)(width / 2 - 400), 80f, 800f, 60f), messageString,
+						new UnityEngine.Rect(width / 2 - 400, 80f, 800f, 60f), messageString,
 						TitleText);
 				}
 				if (keycodeString != string.Empty && UnityEngine.GUI.Button(
-					new UnityEngine.Rect((float)(width / 2 + 120), (float)(height / 2 - 30), 120f, 60f),
+					new UnityEngine.Rect(width / 2 + 120, height / 2 - 30, 120f, 60f),
 					"Unlock"))
 				{
 					emailString = emailString.Trim();
@@ -222,7 +222,7 @@ public partial class GUIAbout : UnityEngine.MonoBehaviour
 				theabouttext =
 					"If you enjoy this game and want to unlock the unlimited version, please support our efforts by purchasing a license, some game coins or a monthly subscription service.";
 				if (keycodeString == string.Empty && UnityEngine.GUI.Button(
-					new UnityEngine.Rect((float)(width / 2 + 120), (float)(height / 2 - 30), 120f, 60f),
+					new UnityEngine.Rect(width / 2 + 120, height / 2 - 30, 120f, 60f),
 					"Buy Now"))
 				{
 					if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.LinuxPlayer)
@@ -243,31 +243,31 @@ public partial class GUIAbout : UnityEngine.MonoBehaviour
 				if (GUISettingss.lite)
 				{
 					UnityEngine.GUI.Label(
-						new UnityEngine.Rect((float)(width / 2 - 100), 80f, 200f, 40f), "Kubix Lite",
+						new UnityEngine.Rect(width / 2 - 100, 80f, 200f, 40f), "Kubix Lite",
 						TitleText);
 				}
 				else
 				{
 					UnityEngine.GUI.Label(
-						new UnityEngine.Rect((float)(width / 2 - 100), 80f, 200f, 40f), "Kubix",
+						new UnityEngine.Rect(width / 2 - 100, 80f, 200f, 40f), "Kubix",
 						TitleText);
 				}
 			}
 			if (!(UnityEngine.Camera.main.aspect >= 1.8f))
 			{
 				UnityEngine.GUI.Label(
-					new UnityEngine.Rect((float)(width / 2 - 50), 110f, 200f, 40f),
+					new UnityEngine.Rect(width / 2 - 50, 110f, 200f, 40f),
 					"Version " + PlayIntroSound.gameversion, CustomText);
 			}
 		}
 		UnityEngine.GUI.Label(
-			new UnityEngine.Rect((float)(width / 2 - 240), (float)(height / 2 - 0 - (int)textposition), 340f, 300f),
-			(string)theabouttext, CustomText);
+			new UnityEngine.Rect(width / 2 - 240, height / 2 - textposition, 340f, 300f),
+			theabouttext, CustomText);
 		UnityEngine.GUI.Label(
-			new UnityEngine.Rect((float)(width / 2 - 240), (float)(height / 2 + 60), 340f, 20f),
+			new UnityEngine.Rect(width / 2 - 240, height / 2 + 60, 340f, 20f),
 			"Send us your feedback or comments to info@gamestudio.example.", CustomText);
 		if (UnityEngine.GUI.Button(
-			new UnityEngine.Rect((float)(width / 2 + 120), (float)(height / 2 + 40), 120f, 60f), "Email"))
+			new UnityEngine.Rect(width / 2 + 120, height / 2 + 40, 120f, 60f), "Email"))
 		{
 			if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.LinuxPlayer)
 			{
@@ -279,10 +279,10 @@ public partial class GUIAbout : UnityEngine.MonoBehaviour
 			}
 		}
 		UnityEngine.GUI.Label(
-			new UnityEngine.Rect((float)(width / 2 - 240), (float)(height / 2 + 130), 340f, 20f),
+			new UnityEngine.Rect(width / 2 - 240, height / 2 + 130, 340f, 20f),
 			"Find more games and information about us on our website.", CustomText);
 		if (UnityEngine.GUI.Button(
-			new UnityEngine.Rect((float)(width / 2 + 120), (float)(height / 2 + 110), 120f, 60f), "Website"))
+			new UnityEngine.Rect(width / 2 + 120, height / 2 + 110, 120f, 60f), "Website"))
 		{
 			if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.LinuxPlayer)
 			{
@@ -294,10 +294,10 @@ public partial class GUIAbout : UnityEngine.MonoBehaviour
 			}
 		}
 		UnityEngine.GUI.Label(
-			new UnityEngine.Rect((float)(width / 2 - 240), (float)(height / 2 + 200), 340f, 20f),
+			new UnityEngine.Rect(width / 2 - 240, height / 2 + 200, 340f, 20f),
 			"Read the Software License Agreement.", CustomText);
 		if (UnityEngine.GUI.Button(
-			new UnityEngine.Rect((float)(width / 2 + 120), (float)(height / 2 + 180), 120f, 60f), "SLA"))
+			new UnityEngine.Rect(width / 2 + 120, height / 2 + 180, 120f, 60f), "SLA"))
 		{
 			if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.LinuxPlayer)
 			{
@@ -311,10 +311,10 @@ public partial class GUIAbout : UnityEngine.MonoBehaviour
 		if (!(UnityEngine.Camera.main.aspect >= 2f))
 		{
 			UnityEngine.GUI.Label(
-				new UnityEngine.Rect((float)(width / 2 - 240), (float)(height / 2 + 270), 340f, 20f),
+				new UnityEngine.Rect(width / 2 - 240, height / 2 + 270, 340f, 20f),
 				"Know how to get product support.", CustomText);
 			if (UnityEngine.GUI.Button(
-				new UnityEngine.Rect((float)(width / 2 + 120), (float)(height / 2 + 250), 120f, 60f),
+				new UnityEngine.Rect(width / 2 + 120, height / 2 + 250, 120f, 60f),
 				"Support"))
 			{
 				if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.LinuxPlayer)
@@ -330,10 +330,10 @@ public partial class GUIAbout : UnityEngine.MonoBehaviour
 		if (!(UnityEngine.Camera.main.aspect >= 1.65f))
 		{
 			UnityEngine.GUI.Label(
-				new UnityEngine.Rect((float)(width / 2 - 240), (float)(height / 2 + 340), 340f, 20f),
+				new UnityEngine.Rect(width / 2 - 240, height / 2 + 340, 340f, 20f),
 				"Check out what's new in this version.", CustomText);
 			if (UnityEngine.GUI.Button(
-				new UnityEngine.Rect((float)(width / 2 + 120), (float)(height / 2 + 320), 120f, 60f), "Blog"))
+				new UnityEngine.Rect(width / 2 + 120, height / 2 + 320, 120f, 60f), "Blog"))
 			{
 				if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.LinuxPlayer)
 				{
