@@ -703,8 +703,4 @@ public partial class GUIAbout : UnityEngine.MonoBehaviour
 		}
 		return password;
 	}
-
-	public void Main()
-	{
-	}
 }
